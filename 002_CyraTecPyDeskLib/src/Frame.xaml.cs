@@ -141,7 +141,7 @@ namespace CyraTec.PyDesk.Lib {
                 var kc = Helper.GetKeyCode(e.Key, out str);
                 if(kc != null){
                     keyUpFunc((int)kc);
-                    keyInfo.Text = String.Format("Key Down: [{0}]", str);
+                    keyInfo.Text = String.Format("Key Up: [{0}]", str);
                 }
                 
             }

@@ -23,7 +23,7 @@ namespace CyraTec.PyDesk.Lib
         /// </summary>
         public static Point GetPoints(object point, string str = "") {
             var ptup = point as PythonTuple;
-            var plist = point as List;
+            var plist = point as PythonList;
             Point? res = null;
             if (ptup != null) {
                 if (ptup.Count == 2) { res = new Point(ExtractDouble(ptup[0]), ExtractDouble(ptup[1])); }

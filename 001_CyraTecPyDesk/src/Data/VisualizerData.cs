@@ -43,7 +43,7 @@ namespace CyraTec.PyDesk.Data
 		/// </summary>
 		public bool Next()
 		{
-			if (Debugger.State == Debugger.DebuggerState.WaitingSignal)
+			if (Debugger.State == PyDesk.Debugger.DebuggerState.WaitingSignal)
 			{
 				Debugger.Step();
 				return true;

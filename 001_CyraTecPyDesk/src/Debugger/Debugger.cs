@@ -43,6 +43,8 @@ namespace CyraTec.PyDesk.Debugger
 			setup.DebugMode = true;
 			setup.LanguageSetups.Add(Python.CreateLanguageSetup(null));
 			ScriptRuntime r = new ScriptRuntime(setup);
+			// Lets scripts import the library: from CyraTec.PyDesk.Lib import Frame, Timer, Sound, Image
+			r.LoadAssembly(typeof(CyraTec.PyDesk.Lib.KeyMap).Assembly);
 			_engine = r.GetEngineByTypeName(typeof(IronPython.Runtime.PythonContext).AssemblyQualifiedName);
 			bgWorker = new BackgroundWorker();
 			bgWorker.WorkerReportsProgress = true;
@@ -159,11 +161,17 @@ namespace CyraTec.PyDesk.Debugger
 			try
 			{
 				System.Console.SetOut(_out);
-				_engine.Runtime.IO.SetOutput(System.Console.OpenStandardInput(), _out);
+				// The runtime prints bytes to this stream, which hands them on to _out. They are
+				// encoded as the runtime's output encoding was when the engine was made.
+				Encoding encoding = _engine.Runtime.IO.OutputEncoding;
+				_engine.Runtime.IO.SetOutput(new TextWriterStream(_out, encoding), encoding);
 				Python.SetTrace(_engine, catchTraces);
 				// The trace hook must be installed before execution so the first line is caught.
 				_scope = _engine.CreateScope();
+				_scope.SetVariable("KEY_MAP", new CyraTec.PyDesk.Lib.KeyMap());
 				_engine.Execute(_code, _scope);
+				// Output is line-buffered: a last print without a newline is still delivered.
+				_engine.Operations.Invoke(_engine.Operations.GetMember(_engine.GetSysModule().GetVariable("stdout"), "flush"));
 			}
 			catch (ThreadAbortException) { }
 			catch(Microsoft.Scripting.SyntaxErrorException ex)

@@ -31,7 +31,7 @@ namespace CyraTec.PyDesk.Lib.UI {
       
 
 
-        public static void draw_polyline(this DrawingContext context, IronPython.Runtime.List pList, double width, String color) {
+        public static void draw_polyline(this DrawingContext context, IronPython.Runtime.PythonList pList, double width, String color) {
             var myColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
             var pLine = new Polyline();
             // The lock is held while copying the points, so other code locking the same list
@@ -43,11 +43,11 @@ namespace CyraTec.PyDesk.Lib.UI {
             }
             context.DrawGeometry(Brushes.Transparent,new Pen(myColor, width), pLine.RenderedGeometry);
         }
-        public static void draw_polygon(this DrawingContext context, IronPython.Runtime.List pList, double width, String color) {
+        public static void draw_polygon(this DrawingContext context, IronPython.Runtime.PythonList pList, double width, String color) {
             // A fill alpha of zero draws only the outline.
             draw_polygon(context, pList, width, color, "#00000000");
         }
-        public static void draw_polygon(this DrawingContext context, IronPython.Runtime.List pList, double width, String color, String fill) {
+        public static void draw_polygon(this DrawingContext context, IronPython.Runtime.PythonList pList, double width, String color, String fill) {
             var myColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
             var clearColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(fill));
             var pLine = new Polygon();

@@ -49,7 +49,7 @@ namespace CyraTec.PyDesk.UI.Visualizer
             debugger.ThreadExit += new EventHandler(debugger_Exit);
             debugger.DebuggerStep += new EventHandler<DebuggerEventArgs>(debugger_DebuggerStep);
             debugger.SyntaxError += new EventHandler<SyntaxErrorEventArgs>(debugger_SyntaxError);
-            debugger.UnhandledException += new EventHandler<ExceptionEventArgs>(debugger_UnhandledException);
+            debugger.UnhandledException += new EventHandler<Debugger.ExceptionEventArgs>(debugger_UnhandledException);
 
             debugger.OutputChanged += new EventHandler<OutputEventArgs>(debugger_OutputChanged);
         
@@ -230,7 +230,7 @@ namespace CyraTec.PyDesk.UI.Visualizer
 
         #region[*Debugger Events*]
 
-        void debugger_UnhandledException(object sender, ExceptionEventArgs e)
+        void debugger_UnhandledException(object sender, Debugger.ExceptionEventArgs e)
         {
             SyntaxErrorWindow.Visibility = System.Windows.Visibility.Visible;
             headerText.Text = "Runtime Exception";
@@ -373,7 +373,9 @@ namespace CyraTec.PyDesk.UI.Visualizer
             List<String> objs = new List<string>();
             objs.Add(stack[0].UniqueHash);
             #region[***Drawing Objects***]
-            for (int i = 0; i < stackArea.Children.Count; i++ )
+            // Walks backwards so that RemoveAt(i) does not shift views that have not been visited
+            // yet, as after a jump back over several calls.
+            for (int i = stackArea.Children.Count - 1; i >= 0; i-- )
             {
                 if (ContainFunctionName(stack, stackArea.Children[i].Uid) && i<stack.Count)
                 {

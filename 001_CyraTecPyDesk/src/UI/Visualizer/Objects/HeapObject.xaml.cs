@@ -7,7 +7,6 @@ using CyraTec.PyDesk.Data;
 using CyraTec.PyDesk.Debugger;
 using IronPython.Runtime.Types;
 using IronPython.Runtime;
-using CyraTec.PyDesk.UI.Events;
 
 namespace CyraTec.PyDesk.UI.Visualizer.Objects
 {
@@ -25,6 +24,40 @@ namespace CyraTec.PyDesk.UI.Visualizer.Objects
             this.InitializeComponent();
             this.Uid = key.ToString();
             this.RefranceNo = key;
+        }
+
+        /// <summary>
+        /// The header names the type; lists, dictionaries and classes fill the table, any other
+        /// value is shown by its text.
+        /// </summary>
+        public void InsertObject(CyraTec.PyDesk.Data.HeapObject value)
+        {
+            this.objectType.Text = value.Type.ToString();
+            if (value.Type == PyObjectType.List)
+                UpdateList(new List<object>((IEnumerable<object>)value.Value));
+            else if (value.Type == PyObjectType.Dictionary)
+                UpdateDictionary(value);
+            else if (value.Type == PyObjectType.Class)
+                UpdateClass(value);
+            else
+            {
+                this.objectTable.Children.Clear();
+                this.objectTable.Visibility = System.Windows.Visibility.Collapsed;
+                this.objectValue.Visibility = System.Windows.Visibility.Visible;
+                this.objectValue.Text = value.Type == PyObjectType.Null ? "None" : value.Value.ToString();
+            }
+        }
+
+        /// <summary>
+        /// A list that was a list before keeps its rows, so only the changed items flash; anything
+        /// else is shown again.
+        /// </summary>
+        public void UpdateValue(CyraTec.PyDesk.Data.HeapObject value)
+        {
+            if (value.Type == PyObjectType.List && this.objectType.Text == value.Type.ToString())
+                updateListValues(new List<object>((IEnumerable<object>)value.Value));
+            else
+                InsertObject(value);
         }
 
         /// <summary>
@@ -107,13 +140,12 @@ namespace CyraTec.PyDesk.UI.Visualizer.Objects
 
         private void UpdateClass(CyraTec.PyDesk.Data.HeapObject value)
         {
-            OldClass _class = (OldClass)value.Value;
+            PythonType _class = (PythonType)value.Value;
             this.objectTable.Children.Clear();
             this.objectValue.Visibility = System.Windows.Visibility.Hidden;
             this.objectTable.Visibility = System.Windows.Visibility.Hidden;
-            // Removes the "<module>." prefix, so a class named A in the main script shows as "A
-            // Class ".
-            this.objectType.Text = _class.ToString().Replace("<module>.", "") + " Class ";
+            // The class's own name, so a class named A in the main script shows as "A Class ".
+            this.objectType.Text = PythonType.Get__name__(_class) + " Class ";
         }
 
         public void SetNested()
