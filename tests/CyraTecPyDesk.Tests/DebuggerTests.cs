@@ -37,8 +37,10 @@ namespace CyraTec.PyDesk.Tests
         [Fact]
         public void PrintedOutputArrivesInOrder()
         {
-            var run = new Run("print('hi')\nfor i in range(3):\n    print(i, end=' ')\nprint('é', end='')");
-            Assert.True(Eventually(() => run.Output == "hi\n0 1 2 é"), run.Output + run.Exception?.Exception);
+            var run = new Run("print('hi')\nfor i in range(3):\n    print(i, end=' ')\nfor i in range(200000):\n    print('line', i)\nprint('é', end='')");
+            Assert.True(Eventually(() => run.Output.EndsWith("line 199999\né")), run.Exception?.Exception);
+            Assert.StartsWith("hi\n0 1 2 line 0\nline 1\n", run.Output);
+            Assert.Equal(2288900, run.Output.Length);
             Assert.Null(run.Exception);
             run.Debugger.Stop();
         }

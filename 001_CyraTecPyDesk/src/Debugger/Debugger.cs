@@ -364,7 +364,9 @@ namespace CyraTec.PyDesk.Debugger
 			}
 
 			// Output is sent only when the captured text changed since the last report.
-			string screen = _out.GetStringBuilder().ToString();
+			string screen;
+			lock (_out)
+				screen = _out.GetStringBuilder().ToString();
 			if (screen != _lastScreen)
 			{
 				_lastScreen = screen;

@@ -23,7 +23,9 @@ namespace CyraTec.PyDesk.Debugger
 		{
 			char[] chars = new char[_decoder.GetCharCount(buffer, offset, count)];
 			_decoder.GetChars(buffer, offset, count, chars, 0);
-			_writer.Write(chars);
+			// ReportOutput reads the text on another thread under the same lock.
+			lock (_writer)
+				_writer.Write(chars);
 		}
 
 		public override void Flush() { _writer.Flush(); }
