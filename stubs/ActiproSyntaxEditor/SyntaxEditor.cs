@@ -1,10 +1,11 @@
 // Stand-in for the Actipro SyntaxEditor for WPF control (commercial, not served): a plain TextBox
-// with the document, zoom, search and caret members that PyDesk's editor calls. It draws no
-// highlighting.
+// with the document, zoom, search and caret members that PyDesk's editor calls; Enter asks the
+// language's indent provider. It draws no highlighting.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using ActiproSoftware.Text;
@@ -70,6 +71,32 @@ namespace ActiproSoftware.Windows.Controls.SyntaxEditor
 				column = c == '\t' ? (column / 4 + 1) * 4 : column + 1;
 			int lineNumber = before.Length - before.Replace("\n", "").Length + 1;
 			ViewSelectionChanged(this, new EditorViewSelectionEventArgs(ActiveView, new TextPosition(lineNumber, line.Length + 1), column + 1));
+		}
+
+		/// <summary>
+		/// Enter breaks the line and indents the new one by the columns the language's indent
+		/// provider gives for the caret's line, or else by that line's own indent; a tab counts
+		/// as four columns, and four columns are inserted as one tab.
+		/// </summary>
+		protected override void OnPreviewKeyDown(KeyEventArgs e)
+		{
+			base.OnPreviewKeyDown(e);
+			if (e.Handled || e.Key != Key.Enter)
+				return;
+			int at = SelectionStart;
+			int start = Text.Substring(0, at).LastIndexOf('\n') + 1;
+			int end = Text.IndexOf('\n', start);
+			string line = Text.Substring(start, (end < 0 ? Text.Length : end) - start).TrimEnd('\r');
+			int amount = 0;
+			for (int i = 0; i < line.Length && (line[i] == '\t' || line[i] == ' '); i++)
+				amount += line[i] == '\t' ? 4 : 1;
+			IIndentProvider provider = Document.Language == null ? null : Document.Language.GetService<IIndentProvider>();
+			if (provider != null)
+				amount = provider.GetIndentAmount(new TextSnapshotOffset(new TextSnapshotLine(line)), amount);
+			string inserted = "\n" + new string('\t', amount / 4) + new string(' ', amount % 4);
+			SelectedText = inserted;
+			CaretIndex = at + inserted.Length;
+			e.Handled = true;
 		}
 
 		private class CodeDocument : ICodeDocument

@@ -85,6 +85,16 @@ namespace ActiproSoftware.Text.Implementation
 		public void RegisterService<T>(T service) { services[typeof(T)] = service; }
 		public void RegisterLineCommenter(LineBasedLineCommenter commenter) { RegisterService(commenter); }
 		public void RegisterIndentProvider(IIndentProvider provider) { RegisterService(provider); }
+
+		/// <summary>
+		/// Returns the service registered for T, or null.
+		/// </summary>
+		public T GetService<T>() where T : class
+		{
+			object service;
+			services.TryGetValue(typeof(T), out service);
+			return (T)service;
+		}
 	}
 }
 
