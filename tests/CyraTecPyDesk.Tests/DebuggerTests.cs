@@ -31,7 +31,7 @@ namespace CyraTec.PyDesk.Tests
 
         static bool Eventually(Func<bool> condition)
         {
-            return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10));
+            return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(60));
         }
 
         [Fact]

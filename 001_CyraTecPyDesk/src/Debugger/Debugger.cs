@@ -97,8 +97,8 @@ namespace CyraTec.PyDesk.Debugger
 			// In debug mode the thread is a background thread so a paused script cannot keep the
 			// process alive.
 			_thread.IsBackground = _debug;
-			_thread.Start();
 			_state = DebuggerState.Executing;
+			_thread.Start();
 			bgWorker.RunWorkerAsync();
 		}
 
