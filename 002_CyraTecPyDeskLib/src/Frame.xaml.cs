@@ -50,11 +50,13 @@ namespace CyraTec.PyDesk.Lib {
         }
 
         /// <summary>
-        /// The timer starts first because ShowDialog blocks until the window closes.
+        /// The timer starts first because ShowDialog blocks until the window closes; it stops once
+        /// the window has closed.
         /// </summary>
         public void start() {
             t.Start();
             ShowDialog();
+            t.Stop();
         }
 
         public void set_canvas_background(String color) {
@@ -70,8 +72,10 @@ namespace CyraTec.PyDesk.Lib {
         public double get_canvas_textwidth(String text, float size, String fontFace) {
             // Needs the canvas Width and Height to be set. The bitmap exists only to get a
             // Graphics to measure with.
-            System.Drawing.Graphics dropCapGraphics = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(Convert.ToInt32(canvas.Width), Convert.ToInt32(canvas.Height)));
-            return dropCapGraphics.MeasureString(text, new System.Drawing.Font(fontFace, size)).Width;
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Convert.ToInt32(canvas.Width), Convert.ToInt32(canvas.Height)))
+            using (System.Drawing.Graphics dropCapGraphics = System.Drawing.Graphics.FromImage(bitmap))
+            using (System.Drawing.Font font = new System.Drawing.Font(fontFace, size))
+                return dropCapGraphics.MeasureString(text, font).Width;
         }
 
         public LabelControl add_label(String text) {
@@ -81,6 +85,7 @@ namespace CyraTec.PyDesk.Lib {
         }
         public LabelControl add_label(String text, double width) {
             var label = new LabelControl(text);
+            label.Width = width;
             controlArea.Children.Add(label);
             return label;
         }

@@ -11,6 +11,9 @@ namespace CyraTec.PyDesk.Lib {
         private double vol;
         private string lpstrReturnString;
         private bool _play;
+        // Numbers each open of the alias; the instance holding the latest number owns it.
+        private static int lastOpened;
+        private int opened;
 
         public string Filename { get; set; }
 
@@ -37,11 +40,11 @@ namespace CyraTec.PyDesk.Lib {
         }
 
         /// <summary>
-        /// The first call opens and plays the file; later calls resume it. Volume is reapplied so a
-        /// newly opened file gets the stored level.
+        /// The first call opens and plays the file; later calls resume it while no other Sound has
+        /// opened the alias since. Volume is reapplied so a newly opened file gets the stored level.
         /// </summary>
         public void play() {
-            if (_play) {
+            if (_play && opened == lastOpened) {
                 var command = "resume song";
                 mciSendString(ref command, ref lpstrReturnString, 0, 0);
             } else {
@@ -53,6 +56,7 @@ namespace CyraTec.PyDesk.Lib {
                 var cmd = "play song";
                 mciSendString(ref cmd, ref lpstrReturnString, 0, 0);
                 _play = true;
+                opened = ++lastOpened;
             }
             
             set_volume(vol);
@@ -74,11 +78,11 @@ namespace CyraTec.PyDesk.Lib {
 
         public  void set_volume(double level) {
             vol = level;
-            // The level is scaled by 1000, so 0.5 becomes 500.
-            string cmd = "setaudio song volume to "+(level*1000).ToString();
+            // The level is scaled by 1000 and rounded to a whole number, so 0.5 becomes 500.
+            string cmd = "setaudio song volume to "+((int)Math.Round(level*1000)).ToString();
             mciSendString(ref cmd, ref lpstrReturnString, 0, 0);
         }
 
-        ~Sound() { CloseAudioDevices(); _play = false; }
+        ~Sound() { if (_play && opened == lastOpened) CloseAudioDevices(); _play = false; }
     }
 }

@@ -11,7 +11,7 @@ namespace CyraTec.PyDesk.Lib.UI {
     public class CanvasUI : FrameworkElement {
 
         private static DependencyProperty BackgroundProperty = DependencyProperty.Register("Background",
-    typeof(Brush), typeof(CanvasUI), new FrameworkPropertyMetadata(Brushes.Black));
+    typeof(Brush), typeof(CanvasUI), new FrameworkPropertyMetadata(Brushes.Black, FrameworkPropertyMetadataOptions.AffectsRender));
         public Brush Background {
             get { return (Brush)GetValue(BackgroundProperty); }
             set { SetValue(BackgroundProperty, value); }
