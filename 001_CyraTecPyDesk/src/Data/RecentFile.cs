@@ -99,11 +99,12 @@ namespace CyraTec.PyDesk.Data
 
         public void Load()
         {
+            XmlTextReader reader = null;
             try
             {
                 // Any failure while reading, including a missing file, is swallowed and leaves
-                // whatever entries were read so far.
-                XmlTextReader reader = new XmlTextReader(App.RecentFilesInfoPath);
+                // whatever entries were read so far; the reader is closed either way.
+                reader = new XmlTextReader(App.RecentFilesInfoPath);
                 reader.XmlResolver = null;
 
                 while (reader.Read())
@@ -122,10 +123,13 @@ namespace CyraTec.PyDesk.Data
                         }
                     }
                 }
-
-                reader.Close();
             }
             catch (Exception) { }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+            }
         }
 
         /// <summary>

@@ -334,9 +334,9 @@ namespace CyraTec.PyDesk.UI.Editor
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "OctalNumber", classificationTypeProvider.Number);
 			patternGroup.TokenId = 20;
 			patternGroup.LookAheadPattern = @"{NonWord}|\z";
-			// Accepts "017" and "017L". "0x1F" does not match, because x is not in [0-7], and is
-			// left for HexNumber.
-			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"0 [0-7]+ [Ll]? [Jj]?"));
+			// Accepts "0", "017" and "017L". "0x1F" does not match, because x is not in [0-7] and
+			// fails the look-ahead, and is left for HexNumber.
+			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"0 [0-7]* [Ll]? [Jj]?"));
 			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "HexNumber", classificationTypeProvider.Number);
 			patternGroup.TokenId = 21;

@@ -30,8 +30,7 @@ namespace CyraTec.PyDesk.UI.Visualizer.Items
             }
             else if (type == PyObjectType.String)
             {
-                // Strings are wrapped in double quotes, and UpdateObject strips them again with
-                // Trim('"') before it compares values.
+                // Strings are wrapped in double quotes, and UpdateObject compares the quoted form.
                 valueBox.Text = "\"" + value.Value.ToString() + "\"";
             }
             else if (type == PyObjectType.Boolean)
@@ -84,9 +83,7 @@ namespace CyraTec.PyDesk.UI.Visualizer.Items
                 valueBox.Visibility = Visibility.Visible;
                 valueTable.Visibility = Visibility.Hidden;
                 valueTable.Child = null;
-                // Trim also removes quotes that belong to the string itself, so a value whose only
-                // change is a leading or trailing quote is not seen as changed.
-                if (valueBox.Text.Trim('"') != obj.Value.ToString())
+                if (valueBox.Text != "\"" + obj.Value.ToString() + "\"")
                 {
                     valueBox.Text = "\"" + obj.Value.ToString() + "\"";
                     ShowHighlight();

@@ -75,9 +75,9 @@ namespace CyraTec.PyDesk.UI.Visualizer.Items
                 valueBox.Visibility = Visibility.Visible;
                 valueTable.Visibility = Visibility.Hidden;
                 valueTable.Child = null;
-                // Compares without the surrounding quotes, so a string is highlighted only when
-                // its content changes.
-                if (valueBox.Text.Trim('"') != obj.ToString())
+                // Compares the quoted form, so a string is highlighted only when its content
+                // changes.
+                if (valueBox.Text != "\"" + obj.ToString() + "\"")
                 {
                     valueBox.Text = "\"" + obj.ToString() + "\"";
                     ShowHighlight();
@@ -108,8 +108,8 @@ namespace CyraTec.PyDesk.UI.Visualizer.Items
                     obj2.InsertObject(obj1);
                     obj2.SetNested();
                     valueTable.Child = obj2;
-                    // The highlight targets the hidden valueBox, not the new table.
-                    ShowHighlight();
+                    // The new table is highlighted, as valueBox is now hidden.
+                    obj2.ShowHighlight();
                 }
             }
         }

@@ -98,9 +98,9 @@ namespace CyraTec.PyDesk.UI.Visualizer.Items
                         ShowValueChangeHighlight();
                     }
                 }
-                else if (obj.Type == PyObjectType.String)
+                else if (obj.Type == PyObjectType.String || obj.Type == PyObjectType.Object)
                 {
-                    if (stackValue.Text.Trim('"') != obj.Value.ToString())
+                    if (stackValue.Text != "\"" + obj.Value.ToString() + "\"")
                     {
                         stackValue.Text = "\"" + obj.Value.ToString() + "\"";
                         ShowValueChangeHighlight();

@@ -193,7 +193,7 @@ namespace CyraTec.PyDesk.UI.Visualizer.Objects
             }
         }
 
-        private void ShowHighlight()
+        internal void ShowHighlight()
         {
             System.Windows.Media.Animation.Storyboard sb = HighlightAnimation.Object;
             System.Windows.Media.Animation.Storyboard.SetTarget(sb, this);

@@ -56,9 +56,8 @@ namespace CyraTec.PyDesk.UI.Visualizer.Objects
                     stackPanel.Children.Add(new VariableItem(stack));
             }
 
-            // The return value is appended again on every update, even if its row was already kept
-            // by the loop above.
-            if (frame.NullVariables.ContainsKey("_return__"))
+            // The return value gets a row only if the loop above did not keep one.
+            if (frame.NullVariables.ContainsKey("_return__") && !keys.Contains("_return__"))
             {
                 stackPanel.Children.Add(new VariableItem(new KeyValuePair<string, VariableValue>("_return__",frame.NullVariables["_return__"])));
             }
