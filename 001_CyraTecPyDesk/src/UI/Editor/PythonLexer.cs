@@ -24,57 +24,57 @@ namespace CyraTec.PyDesk.UI.Editor
 			IKeyedObservableCollection<DynamicLexicalState> lexicalStates = this.LexicalStates;
 
 			// Initialize the lexical states
-			this.DefaultLexicalState.Id = 1;
+			this.DefaultLexicalState.Id = PythonLexicalStateId.Default;
 			// The names given here are the keys for the lexicalStates[...] lookups below, so
 			// renaming a state means changing every lookup. Default keeps id 1 and the added
 			// states take 2 to 4.
-			lexicalStates.Add(new DynamicLexicalState(2, "MultiLineString"));
-			lexicalStates.Add(new DynamicLexicalState(3, "String"));
-			lexicalStates.Add(new DynamicLexicalState(4, "Comment"));
+			lexicalStates.Add(new DynamicLexicalState(PythonLexicalStateId.MultiLineString, "MultiLineString"));
+			lexicalStates.Add(new DynamicLexicalState(PythonLexicalStateId.String, "String"));
+			lexicalStates.Add(new DynamicLexicalState(PythonLexicalStateId.Comment, "Comment"));
 
 			// Create references used during initialization
-			DynamicLexicalState nonRelatedLexicalState = null;
+			DynamicLexicalState lexicalState = null;
 			DynamicLexicalScope scope = null;
 			DynamicLexicalPatternGroup patternGroup = null;
 
 			// Define child lexical state relationships
-			nonRelatedLexicalState = lexicalStates["Default"];
+			lexicalState = lexicalStates["Default"];
 			// Default switches into a child state when that state's scope start delimiter matches.
 			// MultiLineString is added before String, so "'''" opens a triple-quoted string and is
 			// not read as an empty '' string followed by a third quote.
-			nonRelatedLexicalState.ChildLexicalStates.Add(lexicalStates["MultiLineString"]);
-			nonRelatedLexicalState.ChildLexicalStates.Add(lexicalStates["String"]);
-			nonRelatedLexicalState.ChildLexicalStates.Add(lexicalStates["Comment"]);
+			lexicalState.ChildLexicalStates.Add(lexicalStates["MultiLineString"]);
+			lexicalState.ChildLexicalStates.Add(lexicalStates["String"]);
+			lexicalState.ChildLexicalStates.Add(lexicalStates["Comment"]);
 
 			// Initialize the "Default" lexical state
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "Whitespace", null);
 			// Whitespace has no classification, so it is not coloured. It still gets its own
 			// token, which lets the look-behind on the next group see the spaces after class or
 			// def.
-			patternGroup.TokenId = 1;
+			patternGroup.TokenId = PythonTokenId.Whitespace;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"{Whitespace}+"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			// This group comes ahead of Identifier and uses the same name pattern, so a name right
 			// after class or def takes the Defination classification. For example, in "def
 			// __init__" the name is Defination, not PythonSystemIdentifier.
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "Defination", classificationTypeProvider.Defination);
-			patternGroup.TokenId = 2;
+			patternGroup.TokenId = PythonTokenId.Defination;
 			patternGroup.CaseSensitivity = CaseSensitivity.Sensitive;
 			// Whitespace in these patterns is not significant. This reads as class or def followed
 			// by one or more whitespace characters.
 			patternGroup.LookBehindPattern = @"(class|def) {Whitespace}+";
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"(_ | {Alpha})({Word})*"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			// Explicit patterns are literal text, so "." here is a dot, not the regex
 			// any-character. The same applies to "|", "^", "*" and "+" in the operator group.
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "Punctuation", classificationTypeProvider.Punctuation);
-			patternGroup.TokenId = 12;
+			patternGroup.TokenId = PythonTokenId.Punctuation;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"."));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@","));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@":"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "Keyword", classificationTypeProvider.Keyword);
-			patternGroup.TokenId = 13;
+			patternGroup.TokenId = PythonTokenId.Keyword;
 			// Case-sensitive, so "True" is a keyword and "true" falls through to Identifier.
 			patternGroup.CaseSensitivity = CaseSensitivity.Sensitive;
 			// A keyword matches only when a non-word character or the end of the document follows.
@@ -114,11 +114,11 @@ namespace CyraTec.PyDesk.UI.Editor
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"yield"));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"True"));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"False"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			// Tested after Keyword and with the same look-ahead. "len(" is a built-in, while
 			// "lens" is not and becomes an Identifier.
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "Bulitin", classificationTypeProvider.Builtins);
-			patternGroup.TokenId = 14;
+			patternGroup.TokenId = PythonTokenId.Bulitin;
 			patternGroup.CaseSensitivity = CaseSensitivity.Sensitive;
 			patternGroup.LookAheadPattern = @"{NonWord}|\z";
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"ArithmeticError"));
@@ -260,23 +260,23 @@ namespace CyraTec.PyDesk.UI.Editor
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"type"));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"vars"));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"zip"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			// Listed before Identifier so that names starting with two underscores, such as
 			// "__name__", get their own classification. A name with one leading underscore is
 			// still an Identifier.
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "SystemIdentifier", classificationTypeProvider.PythonSystemIdentifier);
-			patternGroup.TokenId = 15;
+			patternGroup.TokenId = PythonTokenId.SystemIdentifier;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"__ ({Word})+"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			// This is the catch-all for names and has no classification. It must stay after
 			// Defination, Keyword, Bulitin and SystemIdentifier, because its pattern matches every
 			// word those groups cover.
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "Identifier", null);
-			patternGroup.TokenId = 16;
+			patternGroup.TokenId = PythonTokenId.Identifier;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"(_ | {Alpha})({Word})*"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "Operator", classificationTypeProvider.Operator);
-			patternGroup.TokenId = 17;
+			patternGroup.TokenId = PythonTokenId.Operator;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"=="));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"!="));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"="));
@@ -310,12 +310,12 @@ namespace CyraTec.PyDesk.UI.Editor
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"<"));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@">="));
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@">"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			// Must stay ahead of IntegerNumber. Otherwise "3.14" would lex as "3", then "." as
 			// punctuation, then "14", because "." is a non-word character and satisfies the
 			// integer look-ahead.
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "RealNumber", classificationTypeProvider.Number);
-			patternGroup.TokenId = 18;
+			patternGroup.TokenId = PythonTokenId.RealNumber;
 			// With this look-ahead, "12abc" is not coloured as a number followed by a name.
 			patternGroup.LookAheadPattern = @"{NonWord}|\z";
 			// This pattern needs a fraction part. It accepts "2.0", "1.5e-3" and "1.5e-3j", where
@@ -323,187 +323,188 @@ namespace CyraTec.PyDesk.UI.Editor
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"{Digit}* \. {Digit}+ ([Ee] [\+\-]? {Digit}+)? [Jj]?"));
 			// This covers an exponent with no dot, such as "1e10" or "2E+5j".
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"{Digit}+ [Ee] [\+\-]? {Digit}+ [Jj]?"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "IntegerNumber", classificationTypeProvider.Number);
-			patternGroup.TokenId = 19;
+			patternGroup.TokenId = PythonTokenId.IntegerNumber;
 			patternGroup.LookAheadPattern = @"{NonWord}|\z";
 			// The first digit must be non-zero, so "017" falls to OctalNumber. "42L" and "7j"
 			// match here.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"[1-9]+ {Digit}* [Ll]? [Jj]?"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "OctalNumber", classificationTypeProvider.Number);
-			patternGroup.TokenId = 20;
+			patternGroup.TokenId = PythonTokenId.OctalNumber;
 			patternGroup.LookAheadPattern = @"{NonWord}|\z";
 			// Accepts "0", "017" and "017L". "0x1F" does not match, because x is not in [0-7] and
 			// fails the look-ahead, and is left for HexNumber.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"0 [0-7]* [Ll]? [Jj]?"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "HexNumber", classificationTypeProvider.Number);
-			patternGroup.TokenId = 21;
+			patternGroup.TokenId = PythonTokenId.HexNumber;
 			patternGroup.LookAheadPattern = @"{NonWord}|\z";
 			// Accepts "0x1F" and "0XffL".
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"0 [xX] {HexDigit}+ [Ll]? [Jj]?"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 
 			// Initialize the "MultiLineString" lexical state
-			nonRelatedLexicalState = lexicalStates["MultiLineString"];
+			lexicalState = lexicalStates["MultiLineString"];
 			// Characters that no pattern group in this state matches, such as a lone quote inside
 			// a triple-quoted string, fall back to this classification and token id. That keeps
 			// them coloured as string.
-			nonRelatedLexicalState.DefaultClassificationType = classificationTypeProvider.String;
-			nonRelatedLexicalState.DefaultTokenId = 22;
-			nonRelatedLexicalState.DefaultTokenKey = "MultiLineStringText";
+			lexicalState.DefaultClassificationType = classificationTypeProvider.String;
+			lexicalState.DefaultTokenId = PythonTokenId.MultiLineStringText;
+			lexicalState.DefaultTokenKey = "MultiLineStringText";
 			scope = new DynamicLexicalScope();
-			nonRelatedLexicalState.LexicalScopes.Add(scope);
+			lexicalState.LexicalScopes.Add(scope);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "MultiLineStringStartDelimiter", null);
-			patternGroup.TokenId = 23;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringStartDelimiter;
 			// The single-quote and double-quote forms are separate scopes. A string opened with
 			// ''' ends only at ''', and an embedded """ does not close it.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"'''"));
 			scope.StartLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "MultiLineStringEndDelimiter", null);
-			patternGroup.TokenId = 24;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEndDelimiter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"'''"));
 			scope.EndLexicalPatternGroup = patternGroup;
 			scope = new DynamicLexicalScope();
-			nonRelatedLexicalState.LexicalScopes.Add(scope);
+			lexicalState.LexicalScopes.Add(scope);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "MultiLineStringStartDelimiter", null);
-			patternGroup.TokenId = 23;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringStartDelimiter;
 			// A verbatim literal with doubled quotes. The eight quote characters yield the
 			// three-character text """.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@""""""""));
 			scope.StartLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "MultiLineStringEndDelimiter", null);
-			patternGroup.TokenId = 24;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEndDelimiter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@""""""""));
 			scope.EndLexicalPatternGroup = patternGroup;
 			// The escape groups are tested in order before the catch-all "\\." group. This keeps
 			// "\x41" as one escape rather than "\x" followed by plain "41".
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "MultiLineStringEscapedCharacter", null);
-			patternGroup.TokenId = 25;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\x {HexDigit}{1,4}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "MultiLineStringEscapedCharacter", null);
-			patternGroup.TokenId = 25;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\u {HexDigit}{4,4}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "MultiLineStringEscapedCharacter", null);
-			patternGroup.TokenId = 25;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\U {HexDigit}{8,8}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "MultiLineStringEscapedCharacter", null);
-			patternGroup.TokenId = 25;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEscapedCharacter;
 			// Exactly three digits, as in "\101".
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\ {Digit}{3}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "MultiLineStringEscapedCharacter", null);
-			patternGroup.TokenId = 25;
+			patternGroup.TokenId = PythonTokenId.MultiLineStringEscapedCharacter;
 			// Any escaped character, including a quote. "\'" is consumed here, so it does not
 			// close the string.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\."));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "MultiLineStringText", null);
-			// Shares id 22 with the state default, so explicit text runs and fallback characters
-			// report the same token.
-			patternGroup.TokenId = 22;
+			// Shares its token id with the state default, so explicit text runs and fallback
+			// characters report the same token.
+			patternGroup.TokenId = PythonTokenId.MultiLineStringText;
 			// Text stops at a backslash or either quote, so escape and end-delimiter patterns get
 			// a chance to match at those characters. For example, in "ab\ncd" the text run stops
 			// at the backslash.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"[^\\\""']+"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 
 			// Initialize the "String" lexical state
-			nonRelatedLexicalState = lexicalStates["String"];
-			nonRelatedLexicalState.DefaultClassificationType = classificationTypeProvider.String;
+			lexicalState = lexicalStates["String"];
+			lexicalState.DefaultClassificationType = classificationTypeProvider.String;
 			// As with the triple-quoted state, unmatched characters such as the other quote kind
 			// inside a string take this string default.
-			nonRelatedLexicalState.DefaultTokenId = 26;
-			nonRelatedLexicalState.DefaultTokenKey = "StringText";
+			lexicalState.DefaultTokenId = PythonTokenId.StringText;
+			lexicalState.DefaultTokenKey = "StringText";
 			scope = new DynamicLexicalScope();
-			nonRelatedLexicalState.LexicalScopes.Add(scope);
+			lexicalState.LexicalScopes.Add(scope);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "StringStartDelimiter", null);
-			patternGroup.TokenId = 27;
+			patternGroup.TokenId = PythonTokenId.StringStartDelimiter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"'"));
 			scope.StartLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEndDelimiter", null);
-			patternGroup.TokenId = 28;
+			patternGroup.TokenId = PythonTokenId.StringEndDelimiter;
 			// A newline also ends a single-quoted string. An unclosed quote therefore colours only
 			// the rest of its own line instead of the lines that follow.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"['\n]"));
 			scope.EndLexicalPatternGroup = patternGroup;
 			scope = new DynamicLexicalScope();
-			nonRelatedLexicalState.LexicalScopes.Add(scope);
+			lexicalState.LexicalScopes.Add(scope);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "StringStartDelimiter", null);
-			patternGroup.TokenId = 27;
+			patternGroup.TokenId = PythonTokenId.StringStartDelimiter;
 			// Four quote characters in a verbatim literal give a single double-quote character.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@""""));
 			scope.StartLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEndDelimiter", null);
-			patternGroup.TokenId = 28;
+			patternGroup.TokenId = PythonTokenId.StringEndDelimiter;
 			// This reads as a double quote or a newline, with the same early end at line breaks as
 			// the single-quote scope.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"[""\n]"));
 			scope.EndLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEscapedCharacter", null);
-			patternGroup.TokenId = 29;
+			patternGroup.TokenId = PythonTokenId.StringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\x {HexDigit}{1,4}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEscapedCharacter", null);
-			patternGroup.TokenId = 29;
+			patternGroup.TokenId = PythonTokenId.StringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\u {HexDigit}{4,4}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEscapedCharacter", null);
-			patternGroup.TokenId = 29;
+			patternGroup.TokenId = PythonTokenId.StringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\U {HexDigit}{8,8}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEscapedCharacter", null);
-			patternGroup.TokenId = 29;
+			patternGroup.TokenId = PythonTokenId.StringEscapedCharacter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\ {Digit}{3}"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEscapedCharacter", null);
-			patternGroup.TokenId = 29;
+			patternGroup.TokenId = PythonTokenId.StringEscapedCharacter;
 			// In .NET regex, "." does not match a newline, so a backslash at the end of a line is
 			// left for the next group.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\."));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringEscapedCharacter", null);
-			patternGroup.TokenId = 29;
+			patternGroup.TokenId = PythonTokenId.StringEscapedCharacter;
 			// A backslash followed by a newline is an escape. It consumes the newline before the
 			// end delimiter can see it, so the string continues onto the next line.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"\\\n"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "StringText", null);
-			// Id 26 matches the state default for the same reason as the triple-quoted text group.
-			patternGroup.TokenId = 26;
+			// Its token id matches the state default for the same reason as the triple-quoted text
+			// group.
+			patternGroup.TokenId = PythonTokenId.StringText;
 			// Like the triple-quoted text pattern, but it also stops at a newline so the end
 			// delimiter can close the string there.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"[^\\\""'\n]+"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 
 			// Initialize the "Comment" lexical state
-			nonRelatedLexicalState = lexicalStates["Comment"];
+			lexicalState = lexicalStates["Comment"];
 			// Everything from "#" to the end of the line takes the comment classification.
-			nonRelatedLexicalState.DefaultClassificationType = classificationTypeProvider.Comment;
-			nonRelatedLexicalState.DefaultTokenId = 30;
-			nonRelatedLexicalState.DefaultTokenKey = "CommentText";
+			lexicalState.DefaultClassificationType = classificationTypeProvider.Comment;
+			lexicalState.DefaultTokenId = PythonTokenId.CommentText;
+			lexicalState.DefaultTokenKey = "CommentText";
 			scope = new DynamicLexicalScope();
-			nonRelatedLexicalState.LexicalScopes.Add(scope);
+			lexicalState.LexicalScopes.Add(scope);
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Explicit, "CommentStartDelimiter", null);
-			patternGroup.TokenId = 31;
+			patternGroup.TokenId = PythonTokenId.CommentStartDelimiter;
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"#"));
 			scope.StartLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "CommentEndDelimiter", null);
-			patternGroup.TokenId = 32;
+			patternGroup.TokenId = PythonTokenId.CommentEndDelimiter;
 			// The comment scope closes at the line terminator, so lexing returns to Default on the
 			// next line. A "#" inside a string never reaches here, because the string state is
 			// active at that point.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"{LineTerminator}"));
 			scope.EndLexicalPatternGroup = patternGroup;
 			patternGroup = new DynamicLexicalPatternGroup(DynamicLexicalPatternType.Regex, "CommentText", null);
-			patternGroup.TokenId = 30;
+			patternGroup.TokenId = PythonTokenId.CommentText;
 			// Runs up to but not including the line terminator, leaving it for the end delimiter.
 			patternGroup.Patterns.Add(new DynamicLexicalPattern(@"{NonLineTerminator}+"));
-			nonRelatedLexicalState.LexicalPatternGroups.Add(patternGroup);
+			lexicalState.LexicalPatternGroups.Add(patternGroup);
 			#endregion
 
 		}
