@@ -26,15 +26,15 @@ namespace CyraTec.PyDesk
 
 			// Element 0 is the executable path; an optional element 1 is treated as a file to open
 			// at startup.
-			var p = Environment.GetCommandLineArgs();
-			if (p.Count() > 1)
-				FileToStart = p.GetValue(1).ToString();
+			var args = Environment.GetCommandLineArgs();
+			if (args.Count() > 1)
+				FileToStart = args[1];
 
 			// With no backslash in the path (i is -1 or 0), fall back to the current directory;
 			// the result always ends with a backslash.
-			int i = p[0].LastIndexOf('\\');
+			int i = args[0].LastIndexOf('\\');
 			if (i > 0)
-				InstallationDir = p[0].Substring(0, i) + "\\";
+				InstallationDir = args[0].Substring(0, i) + "\\";
 			else
 				InstallationDir = Environment.CurrentDirectory + "\\";
 

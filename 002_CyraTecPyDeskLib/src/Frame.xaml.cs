@@ -73,9 +73,9 @@ namespace CyraTec.PyDesk.Lib {
             // Needs the canvas Width and Height to be set. The bitmap exists only to get a
             // Graphics to measure with.
             using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Convert.ToInt32(canvas.Width), Convert.ToInt32(canvas.Height)))
-            using (System.Drawing.Graphics dropCapGraphics = System.Drawing.Graphics.FromImage(bitmap))
+            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
             using (System.Drawing.Font font = new System.Drawing.Font(fontFace, size))
-                return dropCapGraphics.MeasureString(text, font).Width;
+                return graphics.MeasureString(text, font).Width;
         }
 
         public LabelControl add_label(String text) {

@@ -16,15 +16,15 @@ namespace CyraTec.PyDesk.Lib
 
             switch (str) {
                 case "space":
-                    return (int)32;
+                    return 32;
                 case "left":
-                    return (int)37;
+                    return 37;
                 case "right":
-                    return (int)39;
+                    return 39;
                 case "up":
-                    return (int)38;
+                    return 38;
                 case "down":
-                    return (int)40;
+                    return 40;
             }
 
             throw new KeyNotFoundException(str+" Not Found in KEY_MAP");     

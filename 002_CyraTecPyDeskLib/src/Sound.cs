@@ -63,8 +63,8 @@ namespace CyraTec.PyDesk.Lib {
         }
 
         public void pause() {
-            string commandCloseFile = "pause song";
-            mciSendString(ref commandCloseFile, ref lpstrReturnString,
+            string command = "pause song";
+            mciSendString(ref command, ref lpstrReturnString,
                            0, 0);
         }
         /// <summary>

@@ -278,11 +278,11 @@ namespace CyraTec.PyDesk.Debugger
 						{
 							try
 							{
-								var e1 = _engine.GetService<ExceptionOperations>();
+								var operations = _engine.GetService<ExceptionOperations>();
 								// The payload tuple's second item holds the Python exception; any
 								// shape mismatch is swallowed so reporting cannot crash the UI.
-								var e2 = (((_payLoad as PythonTuple).ToList())[1] as PythonExceptions.BaseException).clsException;
-								UnhandledException(null, new ExceptionEventArgs(e1.FormatException(e2)));
+								var exception = (((_payLoad as PythonTuple).ToList())[1] as PythonExceptions.BaseException).clsException;
+								UnhandledException(null, new ExceptionEventArgs(operations.FormatException(exception)));
 							}
 							catch (Exception) { }
 						}

@@ -29,12 +29,12 @@ namespace CyraTec.PyDesk.UI.Editor
 		/// Looks up the public constant whose value equals id by reflection; returns its
 		/// Description attribute if present, else the field name, and null for an unknown id.
 		/// </summary>
-		public override string GetDescription(int id) { foreach (FieldInfo info in typeof(PythonLexicalStateId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue((object)null))) { System.ComponentModel.DescriptionAttribute[] attributes = (System.ComponentModel.DescriptionAttribute[])info.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false); if ((attributes != null) && (attributes.Length > 0)) return attributes[0].Description; else return info.Name; } }; return null; }
+		public override string GetDescription(int id) { foreach (FieldInfo info in typeof(PythonLexicalStateId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue(null))) { System.ComponentModel.DescriptionAttribute[] attributes = (System.ComponentModel.DescriptionAttribute[])info.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false); if ((attributes != null) && (attributes.Length > 0)) return attributes[0].Description; else return info.Name; } }; return null; }
 		
 		/// <summary>
 		/// Returns the name of the constant holding id, or null when no constant matches.
 		/// </summary>
-		public override string GetKey(int id) { foreach (FieldInfo info in typeof(PythonLexicalStateId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue((object)null))) return info.Name; }; return null; }
+		public override string GetKey(int id) { foreach (FieldInfo info in typeof(PythonLexicalStateId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue(null))) return info.Name; }; return null; }
 		
 	}
 }

@@ -60,9 +60,9 @@ namespace CyraTec.PyDesk.UI.Editor
 		/// Same reflection lookup as GetKey, but prefers a Description attribute over the field
 		/// name; unknown ids give null.
 		/// </summary>
-		public override string GetDescription(int id) { foreach (FieldInfo info in typeof(PythonTokenId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue((object)null))) { DescriptionAttribute[] attributes = (DescriptionAttribute[])info.GetCustomAttributes(typeof(DescriptionAttribute), false); if ((attributes != null) && (attributes.Length > 0)) return attributes[0].Description; else return info.Name; } }; return null; }
+		public override string GetDescription(int id) { foreach (FieldInfo info in typeof(PythonTokenId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue(null))) { DescriptionAttribute[] attributes = (DescriptionAttribute[])info.GetCustomAttributes(typeof(DescriptionAttribute), false); if ((attributes != null) && (attributes.Length > 0)) return attributes[0].Description; else return info.Name; } }; return null; }
 		
-		public override string GetKey(int id) { foreach (FieldInfo info in typeof(PythonTokenId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue((object)null))) return info.Name; }; return null; }
+		public override string GetKey(int id) { foreach (FieldInfo info in typeof(PythonTokenId).GetFields(BindingFlags.Public | BindingFlags.Static)) { if (id.Equals(info.GetValue(null))) return info.Name; }; return null; }
 		
 		public static bool IsBuiltinsClassificationType(int id) { return (id == PythonTokenId.Bulitin); }
 		

@@ -354,10 +354,10 @@ namespace CyraTec.PyDesk.UI.Visualizer
             nextLinetoExecIndicator.BeginAnimation(FrameworkElement.MarginProperty, ani);
         }
 
-        private bool ContainFunctionName(List<DebuggerFrame> stack, string funcName)
+        private bool ContainsFrame(List<DebuggerFrame> stack, string uniqueHash)
         {
             foreach(DebuggerFrame frame in stack)
-                if (frame.UniqueHash == funcName)
+                if (frame.UniqueHash == uniqueHash)
                 {
                     return true;
                 }
@@ -377,7 +377,7 @@ namespace CyraTec.PyDesk.UI.Visualizer
             // yet, as after a jump back over several calls.
             for (int i = stackArea.Children.Count - 1; i >= 0; i-- )
             {
-                if (ContainFunctionName(stack, stackArea.Children[i].Uid) && i<stack.Count)
+                if (ContainsFrame(stack, stackArea.Children[i].Uid) && i<stack.Count)
                 {
                     ((StackObject)stackArea.Children[i]).UpdateValue(stack[i + 1]);
                     objs.Add(stackArea.Children[i].Uid);
